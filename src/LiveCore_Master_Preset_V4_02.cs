@@ -225,10 +225,11 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                         {
                             ushort __FN_FOREND_VAL__1 = (ushort)(NB_SCREEN_AVAILABLE_FB.UshortValue); 
                             ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-                            // Both bounds are inclusive, so COUNT_RX runs from 0 up to and
+                            // COUNT_RX runs over the zero-based screens, from 0 up to but not
                             // including the screen count. With NB_SCREEN_AVAILABLE_FB = 2, it
-                            // sends for 0, 1 and 2. Each pass sends four queries in one write.
-                            for ( COUNT_RX  = 0; (__FN_FORSTEP_VAL__1 > 0)  ? ( (COUNT_RX  >= 0) && (COUNT_RX  <= __FN_FOREND_VAL__1) )  : ( (COUNT_RX  <= 0) && (COUNT_RX  >= __FN_FOREND_VAL__1) ) ; COUNT_RX  += (ushort)__FN_FORSTEP_VAL__1)
+                            // sends for 0 and 1; with 0, it sends nothing. Each pass sends four
+                            // queries in one write.
+                            for ( COUNT_RX  = 0; (__FN_FORSTEP_VAL__1 > 0)  ? ( (COUNT_RX  >= 0) && (COUNT_RX  < __FN_FOREND_VAL__1) )  : ( (COUNT_RX  <= 0) && (COUNT_RX  >= __FN_FOREND_VAL__1) ) ; COUNT_RX  += (ushort)__FN_FORSTEP_VAL__1)
                                 { 
                                 // The first line overwrites the buffer and the next three append
                                 // to it. The 250-character size of REFRESH_DATA_TO_SEND has to
@@ -284,19 +285,20 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                 MODULE_READY = (ushort) ( 0 ) ; 
                 REFRESH_IN_PROGRESS_FB.Value = (ushort) ( 1 ) ; 
                 MESSAGE_TXT [ 1 ]  .UpdateValue ( "Module Master presets initializing"  ) ; 
-                // The main destination (0) is selected first and its preset and load state are
+                // The preset is read first, then the main destination (0) is selected, so that
+                // its PSprf reply fills the main feedback from that preset, and the load state is
                 // read. Then the same is done for preview (1), so that both feedbacks are filled.
                 // Functions.Delay counts in hundredths of a second, so 10 is a 0.1 s gap between
                 // commands.
-                TO_LIVECORE [ 1 ]  .UpdateValue ( "0PSprf" + Functions.Chr( 10 )  ) ; 
-                Functions.Delay (  (int) ( 10 ) ) ; 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "PSmet" + Functions.Chr( 10 )  ) ; 
+                Functions.Delay (  (int) ( 10 ) ) ; 
+                TO_LIVECORE [ 1 ]  .UpdateValue ( "0PSprf" + Functions.Chr( 10 )  ) ; 
                 Functions.Delay (  (int) ( 10 ) ) ; 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "PSloa" + Functions.Chr( 10 )  ) ; 
                 Functions.Delay (  (int) ( 10 ) ) ; 
-                TO_LIVECORE [ 1 ]  .UpdateValue ( "1PSprf" + Functions.Chr( 10 )  ) ; 
-                Functions.Delay (  (int) ( 10 ) ) ; 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "PSmet" + Functions.Chr( 10 )  ) ; 
+                Functions.Delay (  (int) ( 10 ) ) ; 
+                TO_LIVECORE [ 1 ]  .UpdateValue ( "1PSprf" + Functions.Chr( 10 )  ) ; 
                 Functions.Delay (  (int) ( 10 ) ) ; 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "PSloa" + Functions.Chr( 10 )  ) ; 
                 {

@@ -7,8 +7,8 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>One host, refreshed once with a LiveCore that has preset 5 available and the
-    /// master preset of screen 2 enabled. A refresh takes about 5 s.</summary>
+    /// <summary>One host, refreshed once with a LiveCore that has preset 5 available, the master
+    /// preset of screen 2 enabled and preset index 5 selected. A refresh takes about 5 s.</summary>
     public class RefreshedHost
     {
         readonly StringWriter output = new StringWriter();
@@ -16,7 +16,7 @@ namespace Tests
 
         public RefreshedHost()
         {
-            host = new Host(new[] { "4,1PSval", "1,1PSose" }, output);
+            host = new Host(new[] { "4,1PSval", "1,1PSose", "5PSmet" }, output);
             RefreshOutput = Type("REFRESH_ALL");
         }
 
@@ -57,7 +57,8 @@ namespace Tests
         {
             string output = host.RefreshOutput;
             InOrder(output, new[] { "REFRESH_IN_PROGRESS_FB = 1", "MESSAGE_TXT[1] = Module Master presets initializing" }
-                .Concat(new[] { "0PSprf", "PSmet", "PSloa", "1PSprf", "PSmet", "PSloa" }.Select(command => $@"TO_LIVECORE[1] = {command}\n"))
+                .Concat(new[] { @"TO_LIVECORE[1] = PSmet\n", @"TO_LIVECORE[1] = 0PSprf\n", "MAIN_MASTER_PRESET_FB = 6", @"TO_LIVECORE[1] = PSloa\n" })
+                .Concat(new[] { @"TO_LIVECORE[1] = PSmet\n", @"TO_LIVECORE[1] = 1PSprf\n", "PREVIEW_MASTER_PRESET_FB = 6", @"TO_LIVECORE[1] = PSloa\n" })
                 .Concat(new[] { @"TO_LIVECORE[1] = 1,PSose\n", "MASTER_PRESET_FOR_SCREENX_ENABLE_STATUT_FB[2] = 1", @"TO_LIVECORE[1] = 7,PSose\n" })
                 .Concat(new[] { @"TO_LIVECORE[1] = 0,PSval\n", @"TO_LIVECORE[1] = 4,PSval\n", "MASTER_PRESET_AVAILABLE_FB[5] = 1", @"TO_LIVECORE[1] = 143,PSval\n" })
                 .Concat(new[] { "MESSAGE_TXT[1] = Module Master presets initialized", "NEXT_MODULE_REFRESH_OS = 1", "NEXT_MODULE_REFRESH_OS = 0", "REFRESH_IN_PROGRESS_FB = 0" })
@@ -88,8 +89,7 @@ namespace Tests
             InOrder(host.Type("NB_SCREEN_AVAILABLE_FB 1", "MAIN_MASTER_PRESET_SET 5"),
                 @"TO_LIVECORE[1] = 4PSmet\n", @"TO_LIVECORE[1] = 0PSprf\n", "MAIN_MASTER_PRESET_FB = 5",
                 @"TO_LIVECORE[1] = 1PSloa\n", "MASTER_PRESET_LOADING_FB = 1", "MASTER_PRESET_LOADING_FB = 0",
-                @"TO_LIVECORE[1] = 0,0,PIpid\n0,1,PIpid\n0,0,PIwus\n0,1,PIwus\n",
-                @"TO_LIVECORE[1] = 1,0,PIpid\n1,1,PIpid\n1,0,PIwus\n1,1,PIwus\n", "MAIN_MASTER_PRESET_FB = 0");
+                @"TO_LIVECORE[1] = 0,0,PIpid\n0,1,PIpid\n0,0,PIwus\n0,1,PIwus\n", "MAIN_MASTER_PRESET_FB = 0");
             string refused = "MESSAGE_TXT[1] = Module Master presets not initialized OR asked preset not available" + Environment.NewLine;
             Assert.Equal(refused + refused, host.Type("MAIN_MASTER_PRESET_SET 0", "MAIN_MASTER_PRESET_SET 145"));
         }
