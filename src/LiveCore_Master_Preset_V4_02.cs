@@ -77,7 +77,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
         ushort DATA2 = 0;
         ushort DATA3 = 0;
         ushort DATA4 = 0;
-        ushort PRESET_DESTINATION = 0;
+        ushort MASTER_PRESET_FB = 0;
         CrestronString STRING_TO_PARSE ;
         CrestronString TRASH ;
         /// <summary>
@@ -180,12 +180,12 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                         { 
                         // The device preset index is zero-based and the feedback is one-based. A
                         // PSmet reply of 5 shows 6 on the main or preview feedback.
-                        MAIN_MASTER_PRESET_FB  .Value = (ushort) ( (PRESET_DESTINATION + 1) ) ; 
+                        MAIN_MASTER_PRESET_FB  .Value = (ushort) ( (MASTER_PRESET_FB + 1) ) ; 
                         } 
                     
                     else 
                         { 
-                        PREVIEW_MASTER_PRESET_FB  .Value = (ushort) ( (PRESET_DESTINATION + 1) ) ; 
+                        PREVIEW_MASTER_PRESET_FB  .Value = (ushort) ( (MASTER_PRESET_FB + 1) ) ; 
                         } 
                     
                     // This is the third step. A non-zero ASKED_MASTER_PRESET means the PSprf reply
@@ -201,7 +201,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                 else if ( Functions.TestForTrue  ( ( Functions.Find( "PSmet" , STRING_TO_PARSE , 1 ) )  ) ) 
                     { 
                     TRASH  .UpdateValue ( Functions.Remove ( "PSmet" , STRING_TO_PARSE , 1 )  ) ; 
-                    PRESET_DESTINATION = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
+                    MASTER_PRESET_FB = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
                     // This is the second step of a preset request. The set handler sent "nPSmet",
                     // and this reply records it. Only when a request is pending (both asked values
                     // non-zero) does the module send PSprf. The PSprf reply then triggers the
