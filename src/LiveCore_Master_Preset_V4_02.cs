@@ -113,7 +113,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
         private void LOAD_MASTER_PRESET (  SplusExecutionContext __context__ ) 
             { 
             /* Load only */
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (LOAD_AND_TAKE == 0 ))  ) ) 
+            if ( LOAD_AND_TAKE == 0 ) 
                 { 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "1PSloa" + Functions.Chr( 10 )  ) ; 
                 ASKED_MASTER_PRESET = (ushort) ( 0 ) ; 
@@ -138,7 +138,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
             // second pass. Data that arrives meanwhile is still handled, because the while loop
             // keeps reading until no full line is left.
             TRAITE_BUFFER_IN_PROGRESS = (ushort) ( 1 ) ; 
-            while ( Functions.TestForTrue  ( ( Functions.BoolToInt ( Functions.Length( (CrestronString)FROM_LIVECORE [ 1 ] ) > 0 ))  ) ) 
+            while ( Functions.Length( (CrestronString)FROM_LIVECORE [ 1 ] ) > 0 ) 
                 { 
                 // Remove takes everything up to and including the first CR LF and cuts it from the
                 // buffer. If no complete line has arrived yet, it returns empty. The loop then
@@ -176,7 +176,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     DATA1 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
                     MASTER_PRESET_DESTINATION_FB = (ushort) ( DATA1 ) ; 
                     // Destination 0 is main. Any other value is treated as preview.
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt (MASTER_PRESET_DESTINATION_FB == 0 ))  ) ) 
+                    if ( MASTER_PRESET_DESTINATION_FB == 0 ) 
                         { 
                         // The device preset index is zero-based and the feedback is one-based. A
                         // PSmet reply of 5 shows 6 on the main or preview feedback.
@@ -191,7 +191,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     // This is the third step. A non-zero ASKED_MASTER_PRESET means the PSprf reply
                     // belongs to a user request, so the load or load+take is sent now. Replies to
                     // a refresh leave it at 0 and load nothing.
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt ( ASKED_MASTER_PRESET > 0 ))  ) ) 
+                    if ( ASKED_MASTER_PRESET > 0 ) 
                         { 
                         LOAD_MASTER_PRESET (  __context__  ) ; 
                         } 
@@ -206,7 +206,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     // and this reply records it. Only when a request is pending (both asked values
                     // non-zero) does the module send PSprf. The PSprf reply then triggers the
                     // load.
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( ASKED_MASTER_PRESET > 0 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( ASKED_MASTER_PRESET_DESTINATION > 0 ) )  ) ) )  ) ) 
+                    if ( ASKED_MASTER_PRESET > 0 && ASKED_MASTER_PRESET_DESTINATION > 0 ) 
                         { 
                         SET_DESTINATION (  __context__  ) ; 
                         } 
@@ -220,7 +220,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     DATA1 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
                     MASTER_PRESET_LOADING_FB  .Value = (ushort) ( DATA1 ) ; 
                     /* LOAD = OK */
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt (DATA1 == 0 ))  ) ) 
+                    if ( DATA1 == 0 ) 
                         { 
                         {
                             ushort __FN_FOREND_VAL__1 = (ushort)(NB_SCREEN_AVAILABLE_FB.UshortValue); 
@@ -260,7 +260,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     // also resets both preset feedbacks.
                     PREVIEW_MASTER_PRESET_SET_TAKE_IN_PROGRESS_FB [ 1 ]  .Value = (ushort) ( DATA1 ) ; 
                     /* PSlot = OK */
-                    if ( Functions.TestForTrue  ( ( Functions.BoolToInt (DATA1 == 0 ))  ) ) 
+                    if ( DATA1 == 0 ) 
                         { 
                         MAIN_MASTER_PRESET_FB  .Value = (ushort) ( 0 ) ; 
                         PREVIEW_MASTER_PRESET_FB  .Value = (ushort) ( 0 ) ; 
@@ -351,14 +351,14 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
         try
         {
             SplusExecutionContext __context__ = SplusThreadStartCode(a);
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt (MODULE_READY == 1 ))  ) ) 
+            if ( MODULE_READY == 1 ) 
                 { 
                 // The array index is one-based and the device screen index is zero-based. Pressing
                 // input 3 addresses screen 2.
                 ASKED_SCREEN = (ushort) ( ( Functions.GetLastModifiedArrayIndex( a ) - 1 ) ) ; 
                 // The screen is accepted only if its one-based number is within
                 // NB_SCREEN_AVAILABLE_FB. With a count of 0, every press is rejected.
-                if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (ASKED_SCREEN + 1) <= NB_SCREEN_AVAILABLE_FB.UshortValue ))  ) ) 
+                if ( (ASKED_SCREEN + 1) <= NB_SCREEN_AVAILABLE_FB.UshortValue ) 
                     { 
                     // This sends, for example, "2,1PSose" to enable the preset for screen 3. The
                     // disable handler sends ",0" instead.
@@ -391,10 +391,10 @@ object MASTER_PRESET_FOR_SCREENX_DISABLE_PB_OnPush_2 ( Object __EventInfo__ )
     try
     {
         SplusExecutionContext __context__ = SplusThreadStartCode(a);
-        if ( Functions.TestForTrue  ( ( Functions.BoolToInt (MODULE_READY == 1 ))  ) ) 
+        if ( MODULE_READY == 1 ) 
             { 
             ASKED_SCREEN = (ushort) ( ( Functions.GetLastModifiedArrayIndex( a ) - 1 ) ) ; 
-            if ( Functions.TestForTrue  ( ( Functions.BoolToInt( (ASKED_SCREEN + 1) <= NB_SCREEN_AVAILABLE_FB.UshortValue ))  ) ) 
+            if ( (ASKED_SCREEN + 1) <= NB_SCREEN_AVAILABLE_FB.UshortValue ) 
                 { 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( ASKED_SCREEN ) ) + ",0" + "PSose" + Functions.Chr( 10 )  ) ; 
                 } 
@@ -426,7 +426,7 @@ try
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
     // Only presets 1 to 144 are accepted, matching the 144 availability outputs. The device index
     // is the value minus 1, so 1 sends "0PSmet" and 144 sends "143PSmet".
-    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( MODULE_READY == 1 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( MAIN_MASTER_PRESET_SET.UshortValue > 0 ) )  ) ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( MAIN_MASTER_PRESET_SET.UshortValue < 145 ) )  ) ) )  ) ) 
+    if ( MODULE_READY == 1 && MAIN_MASTER_PRESET_SET.UshortValue > 0 && MAIN_MASTER_PRESET_SET.UshortValue < 145 ) 
         { 
         ASKED_MASTER_PRESET = (ushort) ( MAIN_MASTER_PRESET_SET.UshortValue ) ; 
         // The value 100 means main and 101 means preview. SET_DESTINATION subtracts 100 to get the
@@ -451,7 +451,7 @@ object PREVIEW_MASTER_PRESET_SET_OnChange_4 ( Object __EventInfo__ )
 try
 {
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
-    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( MODULE_READY == 1 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( PREVIEW_MASTER_PRESET_SET.UshortValue > 0 ) )  ) ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( PREVIEW_MASTER_PRESET_SET.UshortValue < 145 ) )  ) ) )  ) ) 
+    if ( MODULE_READY == 1 && PREVIEW_MASTER_PRESET_SET.UshortValue > 0 && PREVIEW_MASTER_PRESET_SET.UshortValue < 145 ) 
         { 
         ASKED_MASTER_PRESET = (ushort) ( PREVIEW_MASTER_PRESET_SET.UshortValue ) ; 
         ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 101 ) ; 
@@ -477,7 +477,7 @@ object PREVIEW_MASTER_PRESET_SET_TAKE_OnChange_5 ( Object __EventInfo__ )
 try
 {
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
-    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( Functions.TestForTrue  ( ( Functions.BoolToInt( MODULE_READY == 1 ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue > 0 ) )  ) ) )  ) && Functions.TestForTrue  ( ( Functions.BoolToInt( PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue < 145 ) )  ) ) )  ) ) 
+    if ( MODULE_READY == 1 && PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue > 0 && PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue < 145 ) 
         { 
         ASKED_MASTER_PRESET = (ushort) ( PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue ) ; 
         ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 101 ) ; 
@@ -502,7 +502,7 @@ try
 {
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
     // A pass is already draining the buffer, so this event's data will be picked up by that loop.
-    if ( Functions.TestForTrue  ( ( Functions.BoolToInt( TRAITE_BUFFER_IN_PROGRESS == 0 ) )  ) ) 
+    if ( TRAITE_BUFFER_IN_PROGRESS == 0 ) 
         { 
         TRAITE_RX (  __context__  ) ; 
         } 

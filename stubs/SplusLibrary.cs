@@ -237,11 +237,6 @@ namespace Crestron.Logos.SplusLibrary
             return value != 0;
         }
 
-        public static int BoolToInt(bool value)
-        {
-            return value ? 1 : 0;
-        }
-
         /// <summary>Waits the given hundredths of a second.</summary>
         public static void Delay(int hundredths)
         {
