@@ -222,26 +222,22 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     /* LOAD = OK */
                     if ( DATA1 == 0 ) 
                         { 
-                        {
-                            ushort __FN_FOREND_VAL__1 = (ushort)(NB_SCREEN_AVAILABLE_FB.UshortValue); 
-                            ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-                            // COUNT_RX runs over the zero-based screens, from 0 up to but not
-                            // including the screen count. With NB_SCREEN_AVAILABLE_FB = 2, it
-                            // sends for 0 and 1; with 0, it sends nothing. Each pass sends four
-                            // queries in one write.
-                            for ( COUNT_RX  = 0; (__FN_FORSTEP_VAL__1 > 0)  ? ( (COUNT_RX  >= 0) && (COUNT_RX  < __FN_FOREND_VAL__1) )  : ( (COUNT_RX  <= 0) && (COUNT_RX  >= __FN_FOREND_VAL__1) ) ; COUNT_RX  += (ushort)__FN_FORSTEP_VAL__1)
-                                { 
-                                // The first line overwrites the buffer and the next three append
-                                // to it. The 250-character size of REFRESH_DATA_TO_SEND has to
-                                // hold all four lines for the largest index.
-                                REFRESH_DATA_TO_SEND  .UpdateValue ( Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIpid" + Functions.Chr( 10 )  ) ; 
-                                REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIpid" + Functions.Chr( 10 )  ) ; 
-                                REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIwus" + Functions.Chr( 10 )  ) ; 
-                                REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIwus" + Functions.Chr( 10 )  ) ; 
-                                TO_LIVECORE [ 1 ]  .UpdateValue ( REFRESH_DATA_TO_SEND  ) ; 
-                                } 
-                            
-                        }
+                        ushort screenCount = NB_SCREEN_AVAILABLE_FB.UshortValue; 
+                        // COUNT_RX runs over the zero-based screens, from 0 up to but not
+                        // including the screen count. With NB_SCREEN_AVAILABLE_FB = 2, it
+                        // sends for 0 and 1; with 0, it sends nothing. Each pass sends four
+                        // queries in one write.
+                        for ( COUNT_RX = 0; COUNT_RX < screenCount; COUNT_RX++ )
+                            { 
+                            // The first line overwrites the buffer and the next three append
+                            // to it. The 250-character size of REFRESH_DATA_TO_SEND has to
+                            // hold all four lines for the largest index.
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIpid" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIpid" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIwus" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIwus" + Functions.Chr( 10 )  ) ; 
+                            TO_LIVECORE [ 1 ]  .UpdateValue ( REFRESH_DATA_TO_SEND  ) ; 
+                            } 
                         
                         // After a successful load (0), both preset feedbacks are reset to 0. They
                         // are set again only by later PSprf replies.
@@ -301,31 +297,21 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "1PSprf" + Functions.Chr( 10 )  ) ; 
                 Functions.Delay (  (int) ( 10 ) ) ; 
                 TO_LIVECORE [ 1 ]  .UpdateValue ( "PSloa" + Functions.Chr( 10 )  ) ; 
-                {
-                    ushort __FN_FOREND_VAL__1 = (ushort)(7); 
-                    ushort __FN_FORSTEP_VAL__1 = (ushort)1; 
-                    // Indexes run from 0 to 7 inclusive, which queries the 8 screens of the enable
-                    // and disable arrays.
-                    for ( REFRESH_ALL_COUNT  = 0; (__FN_FORSTEP_VAL__1 > 0)  ? ( (REFRESH_ALL_COUNT  >= 0) && (REFRESH_ALL_COUNT  <= __FN_FOREND_VAL__1) )  : ( (REFRESH_ALL_COUNT  <= 0) && (REFRESH_ALL_COUNT  >= __FN_FOREND_VAL__1) ) ; REFRESH_ALL_COUNT  += (ushort)__FN_FORSTEP_VAL__1)
-                        { 
-                        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSose" + Functions.Chr( 10 )  ) ; 
-                        Functions.Delay (  (int) ( 10 ) ) ; 
-                        } 
-                    
-                }
+                // Indexes run from 0 to 7 inclusive, which queries the 8 screens of the enable
+                // and disable arrays.
+                for ( REFRESH_ALL_COUNT = 0; REFRESH_ALL_COUNT <= 7; REFRESH_ALL_COUNT++ )
+                    { 
+                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSose" + Functions.Chr( 10 )  ) ; 
+                    Functions.Delay (  (int) ( 10 ) ) ; 
+                    } 
                 
-                {
-                    ushort __FN_FOREND_VAL__2 = (ushort)(143); 
-                    ushort __FN_FORSTEP_VAL__2 = (ushort)1; 
-                    // Indexes run from 0 to 143 inclusive, which covers the 144 availability
-                    // outputs. At 0.02 s each, this loop takes about 2.9 s.
-                    for ( REFRESH_ALL_COUNT  = 0; (__FN_FORSTEP_VAL__2 > 0)  ? ( (REFRESH_ALL_COUNT  >= 0) && (REFRESH_ALL_COUNT  <= __FN_FOREND_VAL__2) )  : ( (REFRESH_ALL_COUNT  <= 0) && (REFRESH_ALL_COUNT  >= __FN_FOREND_VAL__2) ) ; REFRESH_ALL_COUNT  += (ushort)__FN_FORSTEP_VAL__2)
-                        { 
-                        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSval" + Functions.Chr( 10 )  ) ; 
-                        Functions.Delay (  (int) ( 2 ) ) ; 
-                        } 
-                    
-                }
+                // Indexes run from 0 to 143 inclusive, which covers the 144 availability
+                // outputs. At 0.02 s each, this loop takes about 2.9 s.
+                for ( REFRESH_ALL_COUNT = 0; REFRESH_ALL_COUNT <= 143; REFRESH_ALL_COUNT++ )
+                    { 
+                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSval" + Functions.Chr( 10 )  ) ; 
+                    Functions.Delay (  (int) ( 2 ) ) ; 
+                    } 
                 
                 // This wait lets the last replies be parsed before the module reports itself
                 // ready.
