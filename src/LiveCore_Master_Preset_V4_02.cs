@@ -100,7 +100,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
             // The destination code is stored with an offset of 100, so 100 sends "0PSprf" (main)
             // and 101 sends "1PSprf" (preview). It is cleared right after sending so that later
             // PSmet replies, such as those from a refresh, do not re-select the destination.
-            TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( (ASKED_MASTER_PRESET_DESTINATION - 100) ) ) + "PSprf" + Functions.Chr( 10 )  ) ; 
+            TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_MASTER_PRESET_DESTINATION - 100 ) + "PSprf" + Functions.Chr( 10 )  ) ; 
             ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 0 ) ; 
             
             }
@@ -156,7 +156,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     // The reply carries a zero-based preset index followed by a value, and the
                     // output array is one-based. For example, "PSval5,1" (index 5, value 1) sets
                     // MASTER_PRESET_AVAILABLE_FB[6] to 1.
-                    MASTER_PRESET_AVAILABLE_FB [ DATA1 + 1 ]  .Value = (ushort) ( DATA2 ) ; 
+                    MASTER_PRESET_AVAILABLE_FB [ DATA1 + 1 ]  .Value = DATA2 ; 
                     } 
                 
                 else if ( Functions.TestForTrue  ( ( Functions.Find( "PSose" , STRING_TO_PARSE , 1 ) )  ) ) 
@@ -167,14 +167,14 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     DATA2 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
                     // The same zero-based to one-based shift applies here. "PSose2,0" clears the
                     // status output for screen 3.
-                    MASTER_PRESET_FOR_SCREENX_ENABLE_STATUT_FB [ DATA1 + 1 ]  .Value = (ushort) ( DATA2 ) ; 
+                    MASTER_PRESET_FOR_SCREENX_ENABLE_STATUT_FB [ DATA1 + 1 ]  .Value = DATA2 ; 
                     } 
                 
                 else if ( Functions.TestForTrue  ( ( Functions.Find( "PSprf" , STRING_TO_PARSE , 1 ) )  ) ) 
                     { 
                     TRASH  .UpdateValue ( Functions.Remove ( "PSprf" , STRING_TO_PARSE , 1 )  ) ; 
                     DATA1 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
-                    MASTER_PRESET_DESTINATION_FB = (ushort) ( DATA1 ) ; 
+                    MASTER_PRESET_DESTINATION_FB = DATA1 ; 
                     // Destination 0 is main. Any other value is treated as preview.
                     if ( MASTER_PRESET_DESTINATION_FB == 0 ) 
                         { 
@@ -218,7 +218,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     { 
                     TRASH  .UpdateValue ( Functions.Remove ( "PSloa" , STRING_TO_PARSE , 1 )  ) ; 
                     DATA1 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
-                    MASTER_PRESET_LOADING_FB  .Value = (ushort) ( DATA1 ) ; 
+                    MASTER_PRESET_LOADING_FB  .Value = DATA1 ; 
                     /* LOAD = OK */
                     if ( DATA1 == 0 ) 
                         { 
@@ -232,10 +232,10 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                             // The first line overwrites the buffer and the next three append
                             // to it. The 250-character size of REFRESH_DATA_TO_SEND has to
                             // hold all four lines for the largest index.
-                            REFRESH_DATA_TO_SEND  .UpdateValue ( Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIpid" + Functions.Chr( 10 )  ) ; 
-                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIpid" + Functions.Chr( 10 )  ) ; 
-                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",0,PIwus" + Functions.Chr( 10 )  ) ; 
-                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA (  (int) ( COUNT_RX ) ) + ",1,PIwus" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( Functions.ItoA ( COUNT_RX ) + ",0,PIpid" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA ( COUNT_RX ) + ",1,PIpid" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA ( COUNT_RX ) + ",0,PIwus" + Functions.Chr( 10 )  ) ; 
+                            REFRESH_DATA_TO_SEND  .UpdateValue ( REFRESH_DATA_TO_SEND + Functions.ItoA ( COUNT_RX ) + ",1,PIwus" + Functions.Chr( 10 )  ) ; 
                             TO_LIVECORE [ 1 ]  .UpdateValue ( REFRESH_DATA_TO_SEND  ) ; 
                             } 
                         
@@ -254,7 +254,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     DATA1 = (ushort) ( Functions.Atoi( STRING_TO_PARSE ) ) ; 
                     // The take status is copied straight from the reply value, and a value of 0
                     // also resets both preset feedbacks.
-                    PREVIEW_MASTER_PRESET_SET_TAKE_IN_PROGRESS_FB [ 1 ]  .Value = (ushort) ( DATA1 ) ; 
+                    PREVIEW_MASTER_PRESET_SET_TAKE_IN_PROGRESS_FB [ 1 ]  .Value = DATA1 ; 
                     /* PSlot = OK */
                     if ( DATA1 == 0 ) 
                         { 
@@ -301,7 +301,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                 // and disable arrays.
                 for ( REFRESH_ALL_COUNT = 0; REFRESH_ALL_COUNT <= 7; REFRESH_ALL_COUNT++ )
                     { 
-                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSose" + Functions.Chr( 10 )  ) ; 
+                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( REFRESH_ALL_COUNT ) + ",PSose" + Functions.Chr( 10 )  ) ; 
                     Functions.Delay (  (int) ( 10 ) ) ; 
                     } 
                 
@@ -309,7 +309,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                 // outputs. At 0.02 s each, this loop takes about 2.9 s.
                 for ( REFRESH_ALL_COUNT = 0; REFRESH_ALL_COUNT <= 143; REFRESH_ALL_COUNT++ )
                     { 
-                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( REFRESH_ALL_COUNT ) ) + ",PSval" + Functions.Chr( 10 )  ) ; 
+                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( REFRESH_ALL_COUNT ) + ",PSval" + Functions.Chr( 10 )  ) ; 
                     Functions.Delay (  (int) ( 2 ) ) ; 
                     } 
                 
@@ -348,7 +348,7 @@ namespace UserModule_LIVECORE_MASTER_PRESET_V4_02
                     { 
                     // This sends, for example, "2,1PSose" to enable the preset for screen 3. The
                     // disable handler sends ",0" instead.
-                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( ASKED_SCREEN ) ) + ",1" + "PSose" + Functions.Chr( 10 )  ) ; 
+                    TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_SCREEN ) + ",1" + "PSose" + Functions.Chr( 10 )  ) ; 
                     } 
                 
                 else 
@@ -382,7 +382,7 @@ object MASTER_PRESET_FOR_SCREENX_DISABLE_PB_OnPush_2 ( Object __EventInfo__ )
             ASKED_SCREEN = (ushort) ( ( Functions.GetLastModifiedArrayIndex( a ) - 1 ) ) ; 
             if ( (ASKED_SCREEN + 1) <= NB_SCREEN_AVAILABLE_FB.UshortValue ) 
                 { 
-                TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( ASKED_SCREEN ) ) + ",0" + "PSose" + Functions.Chr( 10 )  ) ; 
+                TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_SCREEN ) + ",0" + "PSose" + Functions.Chr( 10 )  ) ; 
                 } 
             
             else 
@@ -414,11 +414,11 @@ try
     // is the value minus 1, so 1 sends "0PSmet" and 144 sends "143PSmet".
     if ( MODULE_READY == 1 && MAIN_MASTER_PRESET_SET.UshortValue > 0 && MAIN_MASTER_PRESET_SET.UshortValue < 145 ) 
         { 
-        ASKED_MASTER_PRESET = (ushort) ( MAIN_MASTER_PRESET_SET.UshortValue ) ; 
+        ASKED_MASTER_PRESET = MAIN_MASTER_PRESET_SET.UshortValue ; 
         // The value 100 means main and 101 means preview. SET_DESTINATION subtracts 100 to get the
         // device destination.
         ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 100 ) ; 
-        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( (ASKED_MASTER_PRESET - 1) ) ) + "PSmet" + Functions.Chr( 10 )  ) ; 
+        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_MASTER_PRESET - 1 ) + "PSmet" + Functions.Chr( 10 )  ) ; 
         } 
     
     else 
@@ -439,12 +439,12 @@ try
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
     if ( MODULE_READY == 1 && PREVIEW_MASTER_PRESET_SET.UshortValue > 0 && PREVIEW_MASTER_PRESET_SET.UshortValue < 145 ) 
         { 
-        ASKED_MASTER_PRESET = (ushort) ( PREVIEW_MASTER_PRESET_SET.UshortValue ) ; 
+        ASKED_MASTER_PRESET = PREVIEW_MASTER_PRESET_SET.UshortValue ; 
         ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 101 ) ; 
         // Preview without take clears the flag explicitly. The main handler leaves it alone and
         // relies on the reset in LOAD_MASTER_PRESET.
         LOAD_AND_TAKE = (ushort) ( 0 ) ; 
-        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( (ASKED_MASTER_PRESET - 1) ) ) + "PSmet" + Functions.Chr( 10 )  ) ; 
+        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_MASTER_PRESET - 1 ) + "PSmet" + Functions.Chr( 10 )  ) ; 
         } 
     
     else 
@@ -465,10 +465,10 @@ try
     SplusExecutionContext __context__ = SplusThreadStartCode(a);
     if ( MODULE_READY == 1 && PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue > 0 && PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue < 145 ) 
         { 
-        ASKED_MASTER_PRESET = (ushort) ( PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue ) ; 
+        ASKED_MASTER_PRESET = PREVIEW_MASTER_PRESET_SET_TAKE.UshortValue ; 
         ASKED_MASTER_PRESET_DESTINATION = (ushort) ( 101 ) ; 
         LOAD_AND_TAKE = (ushort) ( 1 ) ; 
-        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA (  (int) ( (ASKED_MASTER_PRESET - 1) ) ) + "PSmet" + Functions.Chr( 10 )  ) ; 
+        TO_LIVECORE [ 1 ]  .UpdateValue ( Functions.ItoA ( ASKED_MASTER_PRESET - 1 ) + "PSmet" + Functions.Chr( 10 )  ) ; 
         } 
     
     else 
